@@ -22,7 +22,7 @@ namespace SQLite
     /// <summary>
     /// Represents an exception that is returned when SQLite returns a non-OK result.
     /// </summary>
-    public class SQLiteException : Exception
+    internal class SQLiteException : Exception
     {
         public SQLite3.Result Result { get; private set; }
 

@@ -18,15 +18,13 @@ namespace SqlDictionary
         public SqlDictionary(String DataBasePath)
         {
             _connection = new SQLiteAsyncConnection(DataBasePath);
+            _connection.CreateTableAsync<SystemVar<T>>().Wait();
         }
 
 
         #region Inheritable Config
         public Boolean ContainKey(String Key)
         {
-            // Not awaited, so the table may not exist yet when the count query below runs on a new
-            // database.
-            _connection.CreateTableAsync<SystemVar<T>>();
             // Blocks on the count query's Result; true only when a row with exactly this key
             // exists in the table for T.
             return _connection.Table<SystemVar<T>>().Where(z => z.Key == Key).CountAsync().Result>0;
@@ -45,9 +43,9 @@ namespace SqlDictionary
             // Calls ContainKey again, so the row exists and is replaced in place by its Key
             // primary key, or is inserted new.
             if (ContainKey(Key))
-                _connection.UpdateAsync(item);
+                _connection.UpdateAsync(item).Wait();
             else
-                _connection.InsertAsync(item);
+                _connection.InsertAsync(item).Wait();
         }
         public T Get(String Key)
         {
