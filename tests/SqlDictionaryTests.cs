@@ -89,6 +89,18 @@ namespace SqlDictionary.Tests
         }
 
         [Fact]
+        public void SameKeyUnderTwoTypesKeepsBothValues()
+        {
+            var Interop = new SqlDictionaryInterop(NewDataBasePath());
+            Interop.Set("k", 1);
+            Interop.Set("k", "hello");
+            Interop.Set("only", 2.5);
+            Assert.Equal(1, Interop.Get<int>("k"));
+            Assert.Equal("hello", Interop.Get<String>("k"));
+            Assert.Equal(new[] { "k" }, Interop.GetDictionary<int>().GetKeys());
+        }
+
+        [Fact]
         public void EnumVarGetsItsDefaultOnceAndKeepsWhatIsSet()
         {
             var DataBasePath = NewDataBasePath();

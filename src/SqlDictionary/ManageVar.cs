@@ -18,6 +18,10 @@ namespace SqlDictionary
         public SqlDictionary(String DataBasePath)
         {
             _connection = new SQLiteAsyncConnection(DataBasePath);
+            // SQLite-net names the table SystemVar`1 for every T and gives TableName no public
+            // setter, so the mapping it keeps for SystemVar<T> is renamed before any query runs.
+            var Mapping = _connection.GetMappingAsync<SystemVar<T>>().Result;
+            typeof(TableMapping).GetProperty("TableName").SetValue(Mapping, "SystemVar<" + typeof(T).FullName + ">");
             _connection.CreateTableAsync<SystemVar<T>>().Wait();
         }
 
