@@ -146,7 +146,7 @@ namespace SqlDictionary
         }
         public SqlDictionary<T> GetDictionary<T>()
         {
-            return new SqlDictionary<T>(DBLocal); ;
+            return new SqlDictionary<T>(DBLocal);
         }
     }
 
