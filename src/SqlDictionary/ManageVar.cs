@@ -99,7 +99,7 @@ namespace SqlDictionary
     {
         [MaxLength(3000), PrimaryKey]
         public String Key { get; set; }
-        [MaxLength(2147483647)]
+        [MaxLength(Int32.MaxValue)]
         public T Value { get; set; }
 
         /// <summary>
