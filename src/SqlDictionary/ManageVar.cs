@@ -67,14 +67,12 @@ namespace SqlDictionary
         public IEnumerable<T> GetValues()
         {
             var result = _connection.Table<SystemVar<T>>().ToListAsync().Result;
-            var f = new List<T>(result.Select(z => z.Value));
-            return f;
+            return new List<T>(result.Select(z => z.Value));
         }
         public IEnumerable<String> GetKeys()
         {
             var result = _connection.Table<SystemVar<T>>().ToListAsync().Result;
-            var f = new List<String>(result.Select(z => z.Key));
-            return f;
+            return new List<String>(result.Select(z => z.Key));
         }
         #endregion
 
